@@ -15,7 +15,7 @@ namespace UnityEngine
         {
             public MonoBehaviour owner;
             public IEnumerator body;
-            public float at;
+            public double at;
             public bool nextFrame, dead;
         }
 
@@ -23,12 +23,12 @@ namespace UnityEngine
         public static int errors;
         public static readonly List<GameObject> objects = new List<GameObject>();
         public static event Action cleared;
-        internal static float now;
+        internal static double now;
         internal static int loadedLevel;
         internal static string pending;
         internal static readonly List<Routine> routines = new List<Routine>();
-        internal static readonly List<(MonoBehaviour owner, string method, float at)> invokes = new List<(MonoBehaviour, string, float)>();
-        internal static readonly List<(Object obj, float at)> doomed = new List<(Object, float)>();
+        internal static readonly List<(MonoBehaviour owner, string method, double at)> invokes = new List<(MonoBehaviour, string, double)>();
+        internal static readonly List<(Object obj, double at)> doomed = new List<(Object, double)>();
         static readonly List<Action> later = new List<Action>();
         static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
         static int building;
@@ -79,18 +79,18 @@ namespace UnityEngine
             }
             foreach (MonoBehaviour b in Behaviours().Where(b => b.started).ToList())
                 if (b.gameObject.activeInHierarchy && b.enabled) Call(b, "Update");
-            foreach (var i in invokes.Where(i => i.at <= now + 1e-4f).ToList())
+            foreach (var i in invokes.Where(i => i.at <= now + 1e-6).ToList())
             {
                 invokes.Remove(i);
                 if (!i.owner.destroyed) Call(i.owner, i.method);
             }
             foreach (Routine r in routines.ToList())
-                if (!r.dead && (r.nextFrame || r.at <= now + 1e-4f))
+                if (!r.dead && (r.nextFrame || r.at <= now + 1e-6))
                 {
                     routines.Remove(r);
                     Step(r);
                 }
-            foreach (var d in doomed.Where(d => d.at <= now + 1e-4f).ToList())
+            foreach (var d in doomed.Where(d => d.at <= now + 1e-6).ToList())
             {
                 doomed.Remove(d);
                 if (d.obj is GameObject g) DestroyNow(g);
