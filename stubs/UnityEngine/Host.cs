@@ -74,6 +74,7 @@ namespace UnityEngine
             Triggers();
             foreach (MonoBehaviour b in Behaviours().Where(b => !b.started).ToList())
             {
+                if (!b.gameObject.activeInHierarchy) continue;
                 b.started = true;
                 Call(b, "Start");
             }

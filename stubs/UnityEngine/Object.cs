@@ -88,7 +88,7 @@ namespace UnityEngine
             bool was = activeInHierarchy;
             active = value;
             if (was == activeInHierarchy) return;
-            foreach (GameObject g in Subtree().Where(g => g.active))
+            foreach (GameObject g in Subtree().Where(g => g == this || g.active))
             {
                 if (value) Host.Enable(g);
                 else Host.routines.Where(r => r.owner.gameObject == g).ToList().ForEach(r => r.dead = true);
