@@ -139,8 +139,8 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool mute, isPlaying;
-        public void Play() { isPlaying = true; }
+        public bool mute;
+        public void Play() { }
     }
 
     public class AudioClip : Object { }

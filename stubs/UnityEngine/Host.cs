@@ -16,6 +16,7 @@ namespace UnityEngine
             public MonoBehaviour owner;
             public IEnumerator body;
             public double at;
+            public int frame;
             public bool nextFrame, dead;
         }
 
@@ -31,7 +32,7 @@ namespace UnityEngine
         internal static readonly List<(Object obj, double at)> doomed = new List<(Object, double)>();
         static readonly List<Action> later = new List<Action>();
         static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
-        static int building;
+        static int building, frame;
 
         public static void Register(string name, Action build)
         {
@@ -68,6 +69,7 @@ namespace UnityEngine
         {
             Time.deltaTime = frameLength * Time.timeScale;
             now += Time.deltaTime;
+            frame++;
             List<Action> due = later.ToList();
             later.Clear();
             foreach (Action a in due) Guard(a);
@@ -86,7 +88,7 @@ namespace UnityEngine
                 if (!i.owner.destroyed) Call(i.owner, i.method);
             }
             foreach (Routine r in routines.ToList())
-                if (!r.dead && (r.nextFrame || r.at <= now + 1e-6))
+                if (!r.dead && (r.nextFrame ? r.frame < frame : r.at <= now + 1e-6))
                 {
                     routines.Remove(r);
                     Step(r);
@@ -149,6 +151,7 @@ namespace UnityEngine
             }
             catch (Exception e) { Report(e); return; }
             r.nextFrame = !(r.body.Current is WaitForSeconds);
+            r.frame = frame;
             if (!r.nextFrame) r.at = now + ((WaitForSeconds)r.body.Current).seconds;
             routines.Add(r);
         }

@@ -55,8 +55,6 @@ namespace UnityEngine
             float wa = (float)(Math.Sin((1 - t) * angle) / Math.Sin(angle)), wb = (float)(Math.Sin(t * angle) / Math.Sin(angle));
             return (a * (1f / la) * wa + b * (1f / lb) * wb) * (la + (lb - la) * t);
         }
-
-        public override string ToString() { return "(" + x.ToString("0.00") + ", " + y.ToString("0.00") + ", " + z.ToString("0.00") + ")"; }
     }
 
     public struct Quaternion
@@ -130,9 +128,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        static System.Random random = new System.Random();
-
-        public static void InitState(int seed) { random = new System.Random(seed); }
+        static readonly System.Random random = new System.Random();
 
         /// <summary>The maximum is excluded.</summary>
         public static int Range(int min, int max) { return min < max ? random.Next(min, max) : min; }
