@@ -46,12 +46,10 @@ namespace UnityEngine
     /// other type a blank object named after the file.</summary>
     public static class Resources
     {
+        /// <summary>The type follows the file's extension.</summary>
         public static Object Load(string path)
         {
-            string file = Find(path);
-            if (file == null) return null;
-            string ext = Path.GetExtension(file);
-            return Load(path, ext == ".mat" ? typeof(Material) : ext == ".prefab" ? typeof(GameObject) : ext == ".png" ? typeof(Sprite) : typeof(TextAsset));
+            return Load(path, null);
         }
 
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
@@ -60,6 +58,8 @@ namespace UnityEngine
         {
             string file = Find(path);
             if (file == null) return null;
+            string ext = Path.GetExtension(file);
+            type = type ?? (ext == ".mat" ? typeof(Material) : ext == ".prefab" ? typeof(GameObject) : ext == ".png" ? typeof(Sprite) : typeof(TextAsset));
             string name = Path.GetFileNameWithoutExtension(file);
             if (type == typeof(TextAsset)) return new TextAsset { name = name, text = File.ReadAllText(file) };
             if (type == typeof(GameObject)) return Host.Asset(name);
@@ -97,7 +97,7 @@ namespace UnityEngine
         {
             Vector3 d = direction * (1f / direction.magnitude);
             var hits = new List<RaycastHit>();
-            foreach (SphereCollider s in Host.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<SphereCollider>()))
+            foreach (SphereCollider s in Host.Spheres())
             {
                 float along = Math.Clamp(Vector3.Dot(s.Centre() - origin, d), 0f, maxDistance);
                 if (s.enabled && (s.Centre() - (origin + d * along)).magnitude <= s.WorldRadius())

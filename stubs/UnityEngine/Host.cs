@@ -175,6 +175,17 @@ namespace UnityEngine
             Console.Error.WriteLine(e);
         }
 
+        internal static void StopRoutines(GameObject g)
+        {
+            routines.Where(r => r.owner.gameObject == g).ToList().ForEach(r => r.dead = true);
+        }
+
+        /// <summary>The sphere colliders of active objects, enabled or not.</summary>
+        internal static IEnumerable<SphereCollider> Spheres()
+        {
+            return objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<SphereCollider>());
+        }
+
         static void DestroyNow(GameObject root)
         {
             root.transform.parent = null;
@@ -183,7 +194,7 @@ namespace UnityEngine
                 g.destroyed = true;
                 g.components.ForEach(c => c.destroyed = true);
                 objects.Remove(g);
-                routines.Where(r => r.owner.gameObject == g).ToList().ForEach(r => r.dead = true);
+                StopRoutines(g);
                 invokes.RemoveAll(i => i.owner.gameObject == g);
             }
         }
@@ -235,7 +246,7 @@ namespace UnityEngine
         /// enabled sphere colliders where one is a trigger.</summary>
         static void Triggers()
         {
-            List<SphereCollider> all = objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<SphereCollider>()).ToList();
+            List<SphereCollider> all = Spheres().ToList();
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)
                 {

@@ -91,7 +91,7 @@ namespace UnityEngine
             foreach (GameObject g in Subtree().Where(g => g == this || g.active))
             {
                 if (value) Host.Enable(g);
-                else Host.routines.Where(r => r.owner.gameObject == g).ToList().ForEach(r => r.dead = true);
+                else Host.StopRoutines(g);
             }
         }
 
