@@ -336,7 +336,8 @@ public class AdsManager : MonoBehaviour {
                 {
                     if (cb != null)
                     {
-                        cb(result);
+                        // A failed second ad still reports the first ad's success.
+                        cb(cntAds == 1 && !isShowOnce ? "success" : result);
                     }
                 }
             }

@@ -73,7 +73,7 @@ public class AppLovinManager : MonoBehaviour {
         }
         else if (ev.Contains("LOADFAILED"))
         {
-            cb("success");
+            cb("fail");
         }
         else if (ev.Contains("VIDEOBEGAN"))
         {

@@ -62,7 +62,14 @@ public class Manager : MonoBehaviour
         ads.onShow30SecondsAds(new AdsManager.onAdsCallback(adsAutoCallback));
         // Overwrites the gold = 0 set above; Load then replaces it again if a save exists.
         gold = jsondata["game_start_money"].AsInt;
-        Load();
+        try
+        {
+            Load();
+        }
+        catch (Exception e)
+        {
+            Debug.Log("Save file could not be loaded");
+        }
         // Must follow Load so the saved mute flags reach the sources.
         sounds[0].mute = muteBGM;
         sounds[1].mute = muteEffect;
@@ -117,15 +124,14 @@ public class Manager : MonoBehaviour
     }
 
     /// <summary>
-    /// "start" freezes time and pauses; only "success" resumes, so another ending result leaves the
-    /// game frozen.
+    /// "start" freezes time and pauses; any ending result resumes.
     /// </summary>
     public void adsAutoCallback(string result)
     {
         if(result.Equals("start")) {
             Time.timeScale = 0f;
             playerstatus = Player_Status.Pause;
-        }else if (result.Equals("success")) {
+        }else {
             Time.timeScale = 1f;
             playerstatus = Player_Status.Playing;
         }

@@ -102,6 +102,34 @@ public class AdsTests : World
     }
 
     [Fact]
+    public void AutoAdThatFailsLeavesTheGameRunning()
+    {
+        Chartboost.ready = false;
+        GoogleAd.ready = false;
+        Load("Title");
+        Wait(30.1f);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(Manager.Player_Status.Playing, M.playerstatus);
+    }
+
+    [Fact]
+    public void LoadFailureReportsFailAndAFailedSecondAdStillCountsTheFirst()
+    {
+        Load("AdsTest");
+        Wait(0.1f);
+        Click("Clear");
+        GameObject applovin = UnityEngine.Object.FindObjectOfType<AppLovinManager>().gameObject;
+        applovin.SendMessage("onAppLovinEventReceived", "LOADFAILED");
+        Wait(0.6f);
+        Assert.Equal(0, Shows);
+        Assert.Equal("fail\n", Text("Log"));
+        Click("ShowAds");
+        while (Shows < 2) Host.Frame();
+        applovin.SendMessage("onAppLovinEventReceived", "LOADFAILED");
+        Assert.Equal("fail\nsuccess\n", Text("Log"));
+    }
+
+    [Fact]
     public void AppPauseCancelsTheAutoAdAndResumeSchedulesOneThreeSecondsLater()
     {
         Load("AdsTest");
