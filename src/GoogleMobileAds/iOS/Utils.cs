@@ -26,9 +26,7 @@ namespace GoogleMobileAds.iOS
 
 				var birthday = request.Birthday;
 				if (birthday.HasValue) {
-						// HasValue was checked just above, so the DateTime.Now fallback is never
-						// taken.
-						var birthdayValue = birthday ?? DateTime.Now;
+						var birthdayValue = birthday.Value;
 						Externs.GADUSetBirthday(requestRef, birthdayValue.Year, birthdayValue.Month,
 																		birthdayValue.Day);
 				}
@@ -41,7 +39,7 @@ namespace GoogleMobileAds.iOS
 				if (request.TagForChildDirectedTreatment.HasValue)
 				{
 						Externs.GADUTagForChildDirectedTreatment(
-								requestRef, (bool)request.TagForChildDirectedTreatment.GetValueOrDefault());
+								requestRef, request.TagForChildDirectedTreatment.GetValueOrDefault());
 				}
 
 				foreach(KeyValuePair<string, string> entry in request.Extras)
