@@ -45,8 +45,8 @@ public class AdsManager : MonoBehaviour {
         // The config is parsed once and shared with callInitBanner.
         if (jdConfig == null)
         {
-            TextAsset textAssetFileName = (TextAsset)Resources.Load("config", typeof(TextAsset));
-            jdConfig = JSON.Parse(textAssetFileName.text);
+            TextAsset configAsset = (TextAsset)Resources.Load("config", typeof(TextAsset));
+            jdConfig = JSON.Parse(configAsset.text);
         }
 
         // The chartboot entry count sets the index range for every other section, so each section
@@ -77,8 +77,8 @@ public class AdsManager : MonoBehaviour {
 
         if (jdConfig == null)
         {
-            TextAsset textAssetFileName = (TextAsset)Resources.Load("config", typeof(TextAsset));
-            jdConfig = JSON.Parse(textAssetFileName.text);
+            TextAsset configAsset = (TextAsset)Resources.Load("config", typeof(TextAsset));
+            jdConfig = JSON.Parse(configAsset.text);
         }
 
         int cnt = jdConfig["ads_config"]["chartboot"].Count;

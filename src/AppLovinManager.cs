@@ -20,8 +20,8 @@ public class AppLovinManager : MonoBehaviour {
         // Stays false until Update first polls the SDK.
         hasAds = false;
 
-        TextAsset textAssetFileName = (TextAsset)Resources.Load("config", typeof(TextAsset));
-        JSONNode jdConfig = JSON.Parse(textAssetFileName.text);
+        TextAsset configAsset = (TextAsset)Resources.Load("config", typeof(TextAsset));
+        JSONNode jdConfig = JSON.Parse(configAsset.text);
 
         key = jdConfig["ads_config"]["applovin"][0]["key"].Value;
     }

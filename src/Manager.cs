@@ -103,10 +103,10 @@ public class Manager : MonoBehaviour
         // With no file, the defaults from Start stay in place.
         if (File.Exists(Application.persistentDataPath + "/playerInfo.txt"))
         {
-            string test = File.ReadAllText(Application.persistentDataPath + "/playerInfo.txt");
+            string saved = File.ReadAllText(Application.persistentDataPath + "/playerInfo.txt");
             // A file that doesn't decrypt or parse makes this throw, and the fields keep their
             // previous values.
-            sc = JsonUtility.FromJson<Saveclass>(enc.Decrypt(test, "Keyword"));
+            sc = JsonUtility.FromJson<Saveclass>(enc.Decrypt(saved, "Keyword"));
             gold = sc.gold;
             hero = sc.hero;
             bestscore = sc.bestscore;
