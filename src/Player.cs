@@ -34,7 +34,7 @@ public class Player : MonoBehaviour
         if (showpar2.activeSelf) showpar2.SetActive(false);
         if (showpar3.activeSelf) showpar3.SetActive(false);
         if (showpar4.activeSelf) showpar4.SetActive(false);
-        speed = 2f; delay = 0.209f; death = false; stun = false; death = false;
+        speed = 2f; delay = 0.209f; death = false; stun = false;
         hp = 3;
         // The names are crossed: left holds the local right direction and right the local left.
         left = transform.TransformDirection(Vector3.right) * 1f;
@@ -371,8 +371,8 @@ public class Player : MonoBehaviour
                 death = true;
                 Manager.instance.playerstatus = Manager.Player_Status.Result;
                 myAnim.SetBool("die", true);
-                hand[0].transform.gameObject.SetActive(false);
-                hand[1].transform.gameObject.SetActive(false);
+                hand[0].SetActive(false);
+                hand[1].SetActive(false);
             }
         }
         // Every hit taken, including the fatal one, resets the combo and its effects.
