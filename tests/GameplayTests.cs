@@ -247,13 +247,13 @@ public class GameplayTests : World
         game.score = 50;
         player.hp = 1;
         player.Takedamage();
-        Wait(51 / 60f);
+        Wait(51 * Host.frameLength);
         Assert.True(Active("Shade"));
         Assert.True(GameObject.Find("ResultPanel").transform.localPosition.y <= 0f);
         M.bestscore = 0;
         M.Load();
         Assert.Equal(50, M.bestscore);
-        Wait(25 / 60f);
+        Wait(25 * Host.frameLength);
         Assert.InRange(int.Parse(Text("ResultGold")), 1, 99);
         Assert.Equal("0", Text("ResultScore"));
         Wait(1.5f);
